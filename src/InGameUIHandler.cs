@@ -135,7 +135,7 @@ public class InGameUIHandler : MonoBehaviour {
 		FadeOut();
 
 		if (StaticVariables.mMode == eMODE.Levels) {
-			if (MenuHandler.freemode) {
+			if (UIHandler.freemode) {
 					freemode.SetActive(true);
 				} else {
 			_Levels [StaticVariables.iCurrentLevel - 1].SetActive (true);

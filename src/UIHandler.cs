@@ -6,6 +6,8 @@ using System.Collections.Generic;
 
 public class UIHandler : MonoBehaviour {
 	public static UIHandler Instance;
+	// The free-roam track in place of a level, in levels mode (InGameUIHandler.Awake).
+	public static bool freemode;
 	public Dropdown _langSelec;
 
 	public GameObject spr_SignIn,spr_SignOut,

@@ -1,0 +1,18 @@
+using System;
+
+// The start: plays the engine's part for the game's scripts, reading one command a line until the input ends.
+public static class Program {
+	public static void Main() {
+		Game game = new Game();
+		game.Wait(Game.FrameTime);
+		string line;
+		while ((line = Console.ReadLine()) != null) {
+			try {
+				game.Do(line);
+			}
+			catch (Exception e) {
+				Console.WriteLine("Cannot do \"" + line + "\" here: " + e.Message);
+			}
+		}
+	}
+}
