@@ -1028,7 +1028,24 @@ public class InGameUIHandler : MonoBehaviour {
 		obj_CC.SetActive(false);
 	}
 
+	/// <summary>
+	/// The player is at vehicle carNo (1-based): it becomes the selected one, and its lock state
+	/// shows, with the price and the videos seen for a locked one.
+	/// </summary>
 	public void OnTriggerCarEnter(int carNo, GameObject selecVeh) {
+		if(carNo < 1) {
+			return;
+		}
+		selectedCarNo = carNo;
+		obj_SelectedVehicle = selecVeh;
+		bool isUnlocked = StaticVariables.strUnlockedVehicles[carNo - 1] == '1';
+		obj_Unlocked.SetActive(isUnlocked);
+		obj_Locked.SetActive(!isUnlocked);
+		obj_BuyBtn.SetActive(!isUnlocked);
+		obj_VideoUnlockBtn.SetActive(!isUnlocked);
+		obj_ShareUnlockBtn.SetActive(!isUnlocked);
+		txt_BuyVal.text = string.Empty + StaticVariables._BuyCost[carNo - 1];
+		txt_VideoVal.text = PlayerPrefs.GetInt("videoSeen_" + carNo) + "/" + StaticVariables._VideoCount[carNo - 1];
 	}
 
 	public void OnTriggerCarExit() {

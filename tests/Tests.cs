@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,27 +9,31 @@ using Xunit;
 
 /// <summary>Each test starts a new game: the engine's objects, the shared statics and PlayerPrefs anew.</summary>
 public abstract class GameTest {
+	static readonly FieldInfo[] shared = typeof(StaticVariables).GetFields();
+	static readonly object[] starting = shared.Select(f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null)).ToArray();
 	protected readonly Game game;
 	readonly StringWriter output = new StringWriter();
 
 	protected GameTest() {
-		typeof(StaticVariables).TypeInitializer.Invoke(null, null);
+		for (int i = 0; i < shared.Length; i++) {
+			shared[i].SetValue(null, starting[i] is Array a ? a.Clone() : starting[i]);
+		}
 		PlayerPrefs.DeleteAll();
-		UIHandler.freemode = false;
 		Console.SetOut(output);
 		game = new Game();
 	}
 
 	protected string Output { get { return output.ToString(); } }
+	protected static eGameState State { get { return StaticVariables.mGameState; } }
+	protected static UIHandler Menu { get { return UIHandler.Instance; } }
+	protected static InGameUIHandler UI { get { return InGameUIHandler.Instance; } }
+	protected RCC_CarControllerV3 Car { get { return game.Vehicle.GetComponent<RCC_CarControllerV3>(); } }
+	protected VehicleController Vc { get { return game.Vehicle.GetComponent<VehicleController>(); } }
 	protected void Run(params string[] commands) { game.Run(commands); }
-}
+	protected int Count(string text) { return Output.Split(text).Length - 1; }
 
-public class MenuTests : GameTest {
-	[Fact]
-	public void LevelsPlayLoadsTheChosenLevel() {
-		Run("wait 1", "click Play", "wait 2", "swipe 0", "click Play", "wait 3");
-		Assert.Equal("Levels", EngineLoop.sceneName);
-		Assert.Equal(eGameState.GamePlay, StaticVariables.mGameState);
-		Assert.Equal(1, StaticVariables.iCurrentLevel);
+	/// <summary>From the menu through the level page to driving the level.</summary>
+	protected void Play(int level = 1) {
+		Run("wait 1", "click Play", "wait 1", "swipe " + (level - 1), "wait 0.1", "click Play", "wait 1");
 	}
 }
