@@ -152,7 +152,7 @@ public class Game {
 		canvas = new GameObject("Canvas");
 		InGameUIHandler ui = canvas.AddComponent<InGameUIHandler>();
 		Ui(ui, canvas.transform, "Fade:_img CoinBar ( obj_PlusButton ) !obj_InGame ( Controls:mImg_btnControl img_DamageVal _GasImg ) "
-			+ "!Airtime_val ( txt_AirTimeVal ) !obj_VS ( btn_UnlockVehicles_VS !obj_Locked !obj_Unlocked !obj_BuyBtn ( txt_BuyVal ) "
+			+ "!Airtime_val ( txt_AirTimeVal ) *!obj_VS ( btn_UnlockVehicles_VS !obj_Locked !obj_Unlocked !obj_BuyBtn ( txt_BuyVal ) "
 			+ "!obj_VideoUnlockBtn ( txt_VideoVal ) !obj_ShareUnlockBtn ) !obj_CC *!obj_Shop "
 			+ "*!obj_FreeCash ( btn_FC_FB btn_FC_INSTA btn_FC_TWEET btn_FC_YOUTUBE ) !obj_CoinShop !obj_Free500 !obj_Pause "
 			+ "*!obj_LC ( txt_AirTimeLC txt_AirTimeRewards txt_LevelsRewards txt_DestructionRewards txt_Rewards _2XButton "

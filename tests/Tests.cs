@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts a new game: the engine's objects, the shared statics and PlayerPrefs anew.</summary>
-public abstract class GameTest {
+public abstract class GameTest : IDisposable {
 	static readonly FieldInfo[] shared = typeof(StaticVariables).GetFields();
 	static readonly object[] starting = shared.Select(f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null)).ToArray();
 	protected readonly Game game;
@@ -21,6 +21,11 @@ public abstract class GameTest {
 		PlayerPrefs.DeleteAll();
 		Console.SetOut(output);
 		game = new Game();
+	}
+
+	/// <summary>The engine logs an exception in a script and goes on; a test fails on it.</summary>
+	public void Dispose() {
+		Assert.DoesNotContain("Exception", Output);
 	}
 
 	protected string Output { get { return output.ToString(); } }
