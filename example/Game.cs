@@ -87,6 +87,9 @@ public class Game {
 		else if (InGameUIHandler.Instance) {
 			InGameUIHandler.Instance.OnButtonClick(name);
 		}
+		else {
+			Console.WriteLine("No buttons in " + EngineLoop.sceneName);
+		}
 	}
 
 	/// <summary>The vehicle enters or leaves the active object of that name.</summary>
