@@ -1033,6 +1033,8 @@ public class InGameUIHandler : MonoBehaviour {
 	/// shows, with the price and the videos seen for a locked one.
 	/// </summary>
 	public void OnTriggerCarEnter(int carNo, GameObject selecVeh) {
+		// SetUnlockButtonVisibility refreshes the page from Start too, before any vehicle is reached
+		// (selectedCarNo -1): there is nothing to show then.
 		if(carNo < 1) {
 			return;
 		}
