@@ -131,16 +131,13 @@ public class Game {
 	}
 
 	void BuildMenu() {
-		canvas = new GameObject("Canvas");
-		UIHandler ui = canvas.AddComponent<UIHandler>();
-		Ui(ui, canvas.transform, "Fade:_img CoinBar ( obj_PlusButton ) Language:_langSelec "
+		UIHandler ui = BuildCanvas<UIHandler>("Language:_langSelec "
 			+ "*!obj_Menu ( spr_SignIn !spr_SignOut btn_Rate btn_UnlockAll ) *!obj_Settings ( !txt_SoundOn !txt_SoundOff ) "
 			+ "*!obj_Store ( btn_UnlockLevels_Store btn_UnlockVehicles_Store ) *!obj_Shop *!obj_DailyBonus "
 			+ "*!obj_LevelSelect ( Play:obj_PlayBtn btn_UnlockLevels LevelCarousel:_ctrl ) *!obj_FreeCash "
 			+ "*!obj_Discount ( txt_DiscountDes txt_DiscountOldCost txt_DiscountNewCost ) *!obj_Rate1 *!obj_Rate2 *!obj_Modes");
-		Transform coinBar = ui.obj_PlusButton.transform.parent;
-		coinBar.gameObject.AddComponent<ButtonClickAnimation>();
-		coinBar.gameObject.AddComponent<UpdateCoinCount>()._CoinText = coinBar.gameObject.AddComponent<Text>();
+		GameObject coinBar = ui.obj_PlusButton.transform.parent.gameObject;
+		coinBar.AddComponent<UpdateCoinCount>()._CoinText = coinBar.AddComponent<Text>();
 		ui._langSelec.captionText = ui._langSelec.gameObject.AddComponent<Text>();
 		ui._langSelec.captionText.text = languages[0];
 		ui.obj_DailyBonus.AddComponent<DailyBonusScript>();
@@ -152,9 +149,7 @@ public class Game {
 	}
 
 	void BuildTrackScene(bool freeRoam) {
-		canvas = new GameObject("Canvas");
-		InGameUIHandler ui = canvas.AddComponent<InGameUIHandler>();
-		Ui(ui, canvas.transform, "Fade:_img CoinBar ( obj_PlusButton ) !obj_InGame ( Controls:mImg_btnControl img_DamageVal _GasImg ) "
+		InGameUIHandler ui = BuildCanvas<InGameUIHandler>("!obj_InGame ( Controls:mImg_btnControl img_DamageVal _GasImg ) "
 			+ "!Airtime_val ( txt_AirTimeVal ) *!obj_VS ( btn_UnlockVehicles_VS !obj_Locked !obj_Unlocked !obj_BuyBtn ( txt_BuyVal ) "
 			+ "!obj_VideoUnlockBtn ( txt_VideoVal ) !obj_ShareUnlockBtn ) !obj_CC *!obj_Shop "
 			+ "*!obj_FreeCash ( btn_FC_FB btn_FC_INSTA btn_FC_TWEET btn_FC_YOUTUBE ) !obj_CoinShop !obj_Free500 !obj_Pause "
@@ -162,7 +157,6 @@ public class Game {
 			+ "!obj_bestScore btn_UnlockVehicles_LC ) !preLCScoreDoublePopup ( doubleCoinsTxt ) "
 			+ "*!obj_LF ( txt_AirTimeLF txt_AirTimeRewards_LF txt_LevelsRewards_LF txt_DestructionRewards_LF txt_Rewards_LF btn_UnlockLevels_LF ) "
 			+ "*!obj_Rate ( txt_Rate ) *!obj_Share ( txt_Share ) !mg_HelpObj !mg_TaskObj");
-		ui.obj_PlusButton.transform.parent.gameObject.AddComponent<ButtonClickAnimation>();
 		RCC_MobileButtons controls = ui.mImg_btnControl.gameObject.AddComponent<RCC_MobileButtons>();
 		controls.obj_Steering = Obj("Steering", ui.obj_InGame.transform);
 		controls.obj_Buttons = Obj("Buttons", ui.obj_InGame.transform);
@@ -187,6 +181,15 @@ public class Game {
 		// The free-roam track: Game's own, and the one that UIHandler.freemode puts in place of a level.
 		ui.freemode = BuildTrack("FreeMode", freeRoam);
 		ui._Levels = Enumerable.Range(1, 15).Select(i => BuildTrack("Level " + i, false)).ToArray();
+	}
+
+	/// <summary>The scene handler on the canvas, with the fade and the pulsing coin bar that both scenes have, then the spec.</summary>
+	T BuildCanvas<T>(string spec) where T : MonoBehaviour, new() {
+		canvas = new GameObject("Canvas");
+		T ui = canvas.AddComponent<T>();
+		Ui(ui, canvas.transform, "Fade:_img CoinBar ( obj_PlusButton ) " + spec);
+		canvas.transform.Cast<Transform>().First(t => t.name == "CoinBar").gameObject.AddComponent<ButtonClickAnimation>();
+		return ui;
 	}
 
 	static GameObject Obj(string name, Transform parent) {
