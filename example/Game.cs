@@ -75,11 +75,14 @@ public class Game {
 		return UIHandler.Instance ? UIHandler.Instance : InGameUIHandler.Instance;
 	}
 
-	/// <summary>A tap: a Button that is switched off or not interactable takes none.</summary>
+	/// <summary>A tap: a Button that is switched off or not interactable takes none, nor does a hidden button on a showing page.</summary>
 	void Click(string name) {
 		Button button = EngineLoop.Objects.Where(g => g.name == name).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null);
 		if (button != null && !(button.enabled && button.interactable)) {
 			Console.WriteLine(name + " is disabled");
+		}
+		else if (EngineLoop.Objects.SelectMany(g => g.transform.Cast<Transform>()).Any(t => t.name == name && !t.gameObject.activeSelf)) {
+			Console.WriteLine(name + " is not on the screen");
 		}
 		else if (UIHandler.Instance) {
 			UIHandler.Instance.OnButtonClick(name);
@@ -107,6 +110,18 @@ public class Game {
 		string text = "scene " + EngineLoop.sceneName + ", state " + StaticVariables.mGameState + ", coins " + StaticVariables.iTotalCoins
 			+ ", levels unlocked " + StaticVariables.iUnlockLevels + "/" + StaticVariables.iTotalLevels
 			+ ", vehicles unlocked " + StaticVariables.strUnlockedVehicles + ", music " + SoundsHandler.Instance._bgSource.clip + "\n";
+		InGameUIHandler ui = InGameUIHandler.Instance;
+		if (ui) {
+			GameObject track = ui._Levels.Append(ui.freemode).FirstOrDefault(t => t.activeSelf);
+			RCC_CarControllerV3 car = Vehicle.GetComponent<RCC_CarControllerV3>();
+			VehicleController vc = Vehicle.GetComponent<VehicleController>();
+			CameraSmoothFollow cam = ui._camScript;
+			text += "level " + StaticVariables.iCurrentLevel + ", track " + (track ? track.name : "none") + "\n"
+				+ Vehicle.name + ": maxspeed " + car.maxspeed + ", minEngineRPM " + car.minEngineRPM + ", maxEngineRPM " + car.maxEngineRPM
+				+ ", engineTorque " + car.engineTorque + ", canControl " + car.canControl + ", boosters " + (vc.mpart_Booster.Any(p => p.isPlaying) ? "playing" : "off")
+				+ ", fire " + (vc.obj_Fire.activeSelf ? "shown" : "hidden") + ", damageVal " + vc.damageVal + "\n"
+				+ "camera: target " + (cam.target ? cam.target.name : "none") + ", distance " + cam.distance + ", height " + cam.height + ", mode " + cam.mCameraMode + "\n";
+		}
 		if (canvas) text += Show(canvas.transform, string.Empty);
 		return text;
 	}
@@ -132,12 +147,10 @@ public class Game {
 
 	void BuildMenu() {
 		UIHandler ui = BuildCanvas<UIHandler>("Language:_langSelec "
-			+ "*!obj_Menu ( spr_SignIn !spr_SignOut btn_Rate btn_UnlockAll ) *!obj_Settings ( !txt_SoundOn !txt_SoundOff ) "
-			+ "*!obj_Store ( btn_UnlockLevels_Store btn_UnlockVehicles_Store ) *!obj_Shop *!obj_DailyBonus "
-			+ "*!obj_LevelSelect ( Play:obj_PlayBtn btn_UnlockLevels LevelCarousel:_ctrl ) *!obj_FreeCash "
+			+ "*!obj_Menu ( spr_SignIn !spr_SignOut Rate:btn_Rate btn_UnlockAll ) *!obj_Settings ( !txt_SoundOn !txt_SoundOff ) "
+			+ "*!obj_Store ( Levels:btn_UnlockLevels_Store Vehicles:btn_UnlockVehicles_Store ) *!obj_Shop *!obj_DailyBonus "
+			+ "*!obj_LevelSelect ( Play:obj_PlayBtn UnlockLevels:btn_UnlockLevels LevelCarousel:_ctrl ) *!obj_FreeCash "
 			+ "*!obj_Discount ( txt_DiscountDes txt_DiscountOldCost txt_DiscountNewCost ) *!obj_Rate1 *!obj_Rate2 *!obj_Modes");
-		GameObject coinBar = ui.obj_PlusButton.transform.parent.gameObject;
-		coinBar.AddComponent<UpdateCoinCount>()._CoinText = coinBar.AddComponent<Text>();
 		ui._langSelec.captionText = ui._langSelec.gameObject.AddComponent<Text>();
 		ui._langSelec.captionText.text = languages[0];
 		ui.obj_DailyBonus.AddComponent<DailyBonusScript>();
@@ -150,12 +163,12 @@ public class Game {
 
 	void BuildTrackScene(bool freeRoam) {
 		InGameUIHandler ui = BuildCanvas<InGameUIHandler>("!obj_InGame ( Controls:mImg_btnControl img_DamageVal _GasImg ) "
-			+ "!Airtime_val ( txt_AirTimeVal ) *!obj_VS ( btn_UnlockVehicles_VS !obj_Locked !obj_Unlocked !obj_BuyBtn ( txt_BuyVal ) "
-			+ "!obj_VideoUnlockBtn ( txt_VideoVal ) !obj_ShareUnlockBtn ) !obj_CC *!obj_Shop "
-			+ "*!obj_FreeCash ( btn_FC_FB btn_FC_INSTA btn_FC_TWEET btn_FC_YOUTUBE ) !obj_CoinShop !obj_Free500 !obj_Pause "
-			+ "*!obj_LC ( txt_AirTimeLC txt_AirTimeRewards txt_LevelsRewards txt_DestructionRewards txt_Rewards _2XButton "
-			+ "!obj_bestScore btn_UnlockVehicles_LC ) !preLCScoreDoublePopup ( doubleCoinsTxt ) "
-			+ "*!obj_LF ( txt_AirTimeLF txt_AirTimeRewards_LF txt_LevelsRewards_LF txt_DestructionRewards_LF txt_Rewards_LF btn_UnlockLevels_LF ) "
+			+ "!Airtime_val ( txt_AirTimeVal ) *!obj_VS ( UnlockVehicles:btn_UnlockVehicles_VS !obj_Locked !obj_Unlocked !Buy:obj_BuyBtn ( txt_BuyVal ) "
+			+ "!VideoUnlock:obj_VideoUnlockBtn ( txt_VideoVal ) !ShareUnlock:obj_ShareUnlockBtn ) !obj_CC *!obj_Shop "
+			+ "*!obj_FreeCash ( FreeCashLike:btn_FC_FB FreeCashInsta:btn_FC_INSTA FreeCashTweet:btn_FC_TWEET FreeCashYoutube:btn_FC_YOUTUBE ) !obj_CoinShop !obj_Free500 !obj_Pause "
+			+ "*!obj_LC ( txt_AirTimeLC txt_AirTimeRewards txt_LevelsRewards txt_DestructionRewards txt_Rewards 2X:_2XButton "
+			+ "!obj_bestScore UnlockVehicles:btn_UnlockVehicles_LC ) !preLCScoreDoublePopup ( doubleCoinsTxt ) "
+			+ "*!obj_LF ( txt_AirTimeLF txt_AirTimeRewards_LF txt_LevelsRewards_LF txt_DestructionRewards_LF txt_Rewards_LF UnlockLevels:btn_UnlockLevels_LF ) "
 			+ "*!obj_Rate ( txt_Rate ) *!obj_Share ( txt_Share ) !mg_HelpObj !mg_TaskObj");
 		RCC_MobileButtons controls = ui.mImg_btnControl.gameObject.AddComponent<RCC_MobileButtons>();
 		controls.obj_Steering = Obj("Steering", ui.obj_InGame.transform);
@@ -183,12 +196,14 @@ public class Game {
 		ui._Levels = Enumerable.Range(1, 15).Select(i => BuildTrack("Level " + i, false)).ToArray();
 	}
 
-	/// <summary>The scene handler on the canvas, with the fade and the pulsing coin bar that both scenes have, then the spec.</summary>
+	/// <summary>The scene handler on the canvas, with the fade and the pulsing coin bar and its label that both scenes have, then the spec.</summary>
 	T BuildCanvas<T>(string spec) where T : MonoBehaviour, new() {
 		canvas = new GameObject("Canvas");
 		T ui = canvas.AddComponent<T>();
 		Ui(ui, canvas.transform, "Fade:_img CoinBar ( obj_PlusButton ) " + spec);
-		canvas.transform.Cast<Transform>().First(t => t.name == "CoinBar").gameObject.AddComponent<ButtonClickAnimation>();
+		GameObject coinBar = canvas.transform.Cast<Transform>().First(t => t.name == "CoinBar").gameObject;
+		coinBar.AddComponent<ButtonClickAnimation>();
+		coinBar.AddComponent<UpdateCoinCount>()._CoinText = coinBar.AddComponent<Text>();
 		return ui;
 	}
 

@@ -4,7 +4,8 @@ using System;
 public static class Program {
 	public static void Main() {
 		Game game = new Game();
-		game.Wait(Game.FrameTime);
+		// A player's first tap comes once the menu has opened and, a second later, the daily bonus offer.
+		game.Wait(1.5f);
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			try {

@@ -118,9 +118,10 @@ public class GameTests : GameTest {
 		int coins = StaticVariables.iTotalCoins;
 		Assert.False(UI.preLCScoreDoublePopup.activeSelf);
 		Assert.Contains("Ads: Unity rewarded ad shown", Output);
-		Run("click 2X", "wait 2", "click WhatsAppShare", "click FBShare", "click FreeGift", "click Free500", "click MoreGames", "click UnlockVehicles");
+		Run("click 2X", "wait 2", "click 2X", "click WhatsAppShare", "click FBShare", "click FreeGift", "click Free500", "click MoreGames", "click UnlockVehicles");
 		Assert.Equal(2 * coins, StaticVariables.iTotalCoins);
 		Assert.False(UI._2XButton.activeSelf);
+		Assert.Contains("2X is not on the screen", Output);
 		Assert.Equal((2 * coins).ToString(), UI.txt_Rewards.text);
 		Assert.Contains("Billing: UnlockAllUpgrades not paid", Output);
 		Assert.Equal(6, Count("External call:") - 1);
