@@ -113,11 +113,12 @@ public class Game {
 		InGameUIHandler ui = InGameUIHandler.Instance;
 		if (ui) {
 			GameObject track = ui._Levels.Append(ui.freemode).FirstOrDefault(t => t.activeSelf);
-			RCC_CarControllerV3 car = Vehicle.GetComponent<RCC_CarControllerV3>();
-			VehicleController vc = Vehicle.GetComponent<VehicleController>();
+			GameObject vehicle = Vehicle;
+			RCC_CarControllerV3 car = vehicle.GetComponent<RCC_CarControllerV3>();
+			VehicleController vc = vehicle.GetComponent<VehicleController>();
 			CameraSmoothFollow cam = ui._camScript;
 			text += "level " + StaticVariables.iCurrentLevel + ", track " + (track ? track.name : "none") + "\n"
-				+ Vehicle.name + ": maxspeed " + car.maxspeed + ", minEngineRPM " + car.minEngineRPM + ", maxEngineRPM " + car.maxEngineRPM
+				+ vehicle.name + ": maxspeed " + car.maxspeed + ", minEngineRPM " + car.minEngineRPM + ", maxEngineRPM " + car.maxEngineRPM
 				+ ", engineTorque " + car.engineTorque + ", canControl " + car.canControl + ", boosters " + (vc.mpart_Booster.Any(p => p.isPlaying) ? "playing" : "off")
 				+ ", fire " + (vc.obj_Fire.activeSelf ? "shown" : "hidden") + ", damageVal " + vc.damageVal + "\n"
 				+ "camera: target " + (cam.target ? cam.target.name : "none") + ", distance " + cam.distance + ", height " + cam.height + ", mode " + cam.mCameraMode + "\n";
