@@ -803,7 +803,7 @@ public class InGameUIHandler : MonoBehaviour {
       
     }
     /// <summary>
-    /// The score climbs by 50 per frame. Once it reaches levelRewards, isShownDone makes the hide,
+    /// The score climbs by 50 per frame. Once it reaches rewards * 2, isShownDone makes the hide,
     /// page and ad steps run only once.
     /// </summary>
     private IEnumerator ScoreDoubleAnim() {
@@ -811,9 +811,9 @@ public class InGameUIHandler : MonoBehaviour {
             yield return wtend;
             animatingScore += 50;
             doubleCoinsTxt.text = animatingScore.ToString();
-            if ((animatingScore >= levelRewards) && !isShownDone) {
+            if ((animatingScore >= rewards * 2) && !isShownDone) {
                 Debug.Log("Exists in this condition ...." + animatingScore + " _" + levelRewards);
-                doubleCoinsTxt.text = string.Empty + levelRewards;
+                doubleCoinsTxt.text = string.Empty + rewards * 2;
                 StopCoroutine(ScoreDoubleAnim());
 			
                 Invoke("delayHide", 0.1f);

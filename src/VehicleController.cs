@@ -86,14 +86,13 @@ public class VehicleController : MonoBehaviour {
 				_camScript.UpdateCameraDistanceVal (_cameraVal [2]._fDistance+10f);
 				_camScript.UpdateCameraHeightVal (_cameraVal [2]._fHeight+5f);
 
-				// Scales back only after a ramp, loop or speed trigger set the flag. RPMs are
-				// divided by 1.5 but torque by 2, so after one doubling the RPM limits end at
-				// about 1.33 times base (2 / 1.5) while torque returns to base.
+				// Scales back only after a ramp, loop or speed trigger set the flag. RPMs and torque
+				// are halved, so after one doubling they return to base.
 				if (isSpeedChanged) {
 					isSpeedChanged = false;
 					GetComponent<RCC_CarControllerV3> ().maxspeed = 200f;
-					GetComponent<RCC_CarControllerV3> ().minEngineRPM = GetComponent<RCC_CarControllerV3> ().minEngineRPM /1.5f;
-					GetComponent<RCC_CarControllerV3> ().maxEngineRPM = GetComponent<RCC_CarControllerV3> ().maxEngineRPM /1.5f;
+					GetComponent<RCC_CarControllerV3> ().minEngineRPM = GetComponent<RCC_CarControllerV3> ().minEngineRPM / 2;
+					GetComponent<RCC_CarControllerV3> ().maxEngineRPM = GetComponent<RCC_CarControllerV3> ().maxEngineRPM / 2;
 					GetComponent<RCC_CarControllerV3> ().engineTorque = GetComponent<RCC_CarControllerV3> ().engineTorque / 2;
 				}
 
@@ -202,6 +201,7 @@ public class VehicleController : MonoBehaviour {
 		public void AirTimeStart ()
 		{
 			InGameUIHandler.Instance.EnableAirTime ();
+			Val = 0f;
 			isStartAirtime = true;
 		}
 

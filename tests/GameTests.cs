@@ -37,6 +37,9 @@ public class GameTests : GameTest {
 		Assert.Equal(0.01f, UI.img_DamageVal.fillAmount);
 		Run("hit Untagged");
 		Assert.Equal("ArrowHit", SoundsHandler.Instance._effectSource.clip.name);
+		// A second jump counts from 0, and its take-off contact does not end it.
+		Run("trigger JumpEntryCamera", "hit Untagged", "wait 0.5");
+		Assert.Equal("0.500 sec", UI.txt_AirTimeVal.text);
 	}
 
 	[Fact]
@@ -54,7 +57,9 @@ public class GameTests : GameTest {
 		Assert.Equal(2, StaticVariables.iUnlockLevels);
 		Assert.Contains("Play Games call: SubmitScore 705", Output);
 		Assert.True(UI.preLCScoreDoublePopup.activeSelf);
-		Run("call doubleMyScoreWithVideo", "wait 1");
+		Run("call doubleMyScoreWithVideo", "wait 0.2");
+		Assert.True(UI.preLCScoreDoublePopup.activeSelf);
+		Run("wait 1");
 		Assert.Equal(1410, StaticVariables.iTotalCoins);
 		Assert.False(UI.preLCScoreDoublePopup.activeSelf);
 		Assert.Contains("Ads call: LevelComplete 1", Output);

@@ -154,12 +154,12 @@ public class DrivingRuleTests : GameTest {
 		Assert.Equal((300f, min * 2, torque * 2), (Car.maxspeed, Car.minEngineRPM, Car.engineTorque));
 		Assert.Equal(CameraSmoothFollow.eCameraMode.MoveCamera, UI._camScript.mCameraMode);
 		Run("trigger JumpEntryCamera");
-		Assert.Equal((200f, min * 2 / 1.5f, torque), (Car.maxspeed, Car.minEngineRPM, Car.engineTorque));
+		Assert.Equal((200f, min, max, torque), (Car.maxspeed, Car.minEngineRPM, Car.maxEngineRPM, Car.engineTorque));
 		Assert.Equal(Vc._cameraVal[2]._fDistance + 10f, UI._camScript.distance);
 		Run("trigger JumpEntryCamera");
 		Assert.Equal((200f, torque), (Car.maxspeed, Car.engineTorque));
 		Run("trigger CameraGoAway_Speed_Max_300");
-		Assert.Equal((300f, max * 2 / 1.5f * 2, torque * 2), (Car.maxspeed, Car.maxEngineRPM, Car.engineTorque));
+		Assert.Equal((300f, max * 2, torque * 2), (Car.maxspeed, Car.maxEngineRPM, Car.engineTorque));
 		Assert.Equal(Vc._cameraVal[4]._fDistance, UI._camScript.distance);
 		Run("trigger CameraGoAway_Speed_Max_300", "trigger CameraGoAway_Speed_Max_400");
 		Assert.Equal((400f, torque * 4), (Car.maxspeed, Car.engineTorque));
