@@ -155,13 +155,12 @@ public class InGameUIHandler : MonoBehaviour {
 			Instance = this;
 		}
 
-		// iSoundStatus is cast directly to volume, so 0 mutes and 1 is full volume.
-		AudioListener.volume = (float)StaticVariables.iSoundStatus;
+		// iSoundStatus is used directly as the volume, so 0 mutes and 1 is full volume.
+		AudioListener.volume = StaticVariables.iSoundStatus;
 
 		// Random.Range with ints excludes the upper bound, so every texture can be picked.
 		// _textures must not be empty.
-		int t = UnityEngine.Random.Range(0, _textures.Length);
-		_mat.mainTexture = _textures[t];
+		_mat.mainTexture = _textures[UnityEngine.Random.Range(0, _textures.Length)];
 
 	}
 
@@ -336,7 +335,7 @@ public class InGameUIHandler : MonoBehaviour {
 				// Every branch of the callback loads the menu, and timeScale is set back to 1
 				// first so the next scene does not start frozen. If mee is missing, nothing
 				// happens at all.
-				if (GameConfigs2018.mee && GameConfigs2018.mee) {
+				if (GameConfigs2018.mee) {
 							GameConfigs2018.mee.showURewardedVideoHere ((bool result) => {
 								if (result) {
 									
@@ -369,7 +368,7 @@ public class InGameUIHandler : MonoBehaviour {
 				if(_btnName == "Menu") {
 				// Both video results lead to the menu, so the video outcome only changes the
 				// toast.
-				if (GameConfigs2018.mee && GameConfigs2018.mee) {
+				if (GameConfigs2018.mee) {
 							GameConfigs2018.mee.showURewardedVideoHere ((bool result) => {
 								if (result) {
 
@@ -411,7 +410,7 @@ public class InGameUIHandler : MonoBehaviour {
 				if(_btnName == "Menu") {
 				// Both video results lead to the menu, so the video outcome only changes the
 				// toast.
-				if (GameConfigs2018.mee && GameConfigs2018.mee) {
+				if (GameConfigs2018.mee) {
 							GameConfigs2018.mee.showURewardedVideoHere ((bool result) => {
 								if (result) {
 
@@ -669,7 +668,7 @@ public class InGameUIHandler : MonoBehaviour {
 		StartCoroutine(obj_LC.GetComponent<PopUpAnimationHandler>().EntryAnimation(eGameState.LevelWin));
 		// The "00.000" format pads to two whole-second digits. For example, 3.5 s shows as
 		// "03.500".
-		txt_AirTimeLC.text = string.Empty + i_AirtimeVal.ToString("00.000") + " sec";
+		txt_AirTimeLC.text = i_AirtimeVal.ToString("00.000") + " sec";
 
 		// The labels are reset to 0 before the 0.5 s wait, so values from an earlier run never
 		// show during the entry animation.
@@ -870,7 +869,7 @@ public class InGameUIHandler : MonoBehaviour {
 		SetPlusButtonState(false);
 		obj_Pause.SetActive(false);
 		StartCoroutine(obj_LF.GetComponent<PopUpAnimationHandler>().EntryAnimation(eGameState.LevelFailed));
-		txt_AirTimeLF.text = string.Empty + i_AirtimeVal.ToString("00.000") + " sec";
+		txt_AirTimeLF.text = i_AirtimeVal.ToString("00.000") + " sec";
 
 		ChangeAirTimeRewards_LF(0);
 		ChangeLevelRewards_LF(0);
@@ -1245,15 +1244,14 @@ public class InGameUIHandler : MonoBehaviour {
 	public void DisableAirTime() {
 		// Removing the iTween component stops the ping-pong scale loop. The scale stays at
 		// whatever value it had reached.
-		iTween _tempTween = Airtime_val.GetComponent<iTween>();
-		Destroy(_tempTween);
+		Destroy(Airtime_val.GetComponent<iTween>());
 	}
 
 	public void UpdateAirTime(float val) {
 		i_AirtimeVal = val;
 		// In play, air time shows at least one whole digit and always three decimals. For example,
 		// 2.5 shows as "2.500 sec".
-		txt_AirTimeVal.text = string.Empty + val.ToString("0.000") + " sec";
+		txt_AirTimeVal.text = val.ToString("0.000") + " sec";
 	}
 
 	public void UpdateProgressBarOfGas(float val) {

@@ -168,7 +168,7 @@ public class VehicleController : MonoBehaviour {
 				Debug.Log ("---- Calling LC");
 				// The finish camera is looked up on first use and then cached.
 				if (script_finishCam == null) {
-					script_finishCam = GameObject.FindGameObjectWithTag ("FinishCam").gameObject.GetComponent<FinishCameraHandler> ();
+					script_finishCam = GameObject.FindGameObjectWithTag ("FinishCam").GetComponent<FinishCameraHandler> ();
 				}
 				StartCoroutine(script_finishCam.PlayEffectAnimation());
 				BoosterDeactivated ();
@@ -220,8 +220,7 @@ public class VehicleController : MonoBehaviour {
 			// comes first. Setting the state to None stops it from firing again.
 			if (isCheckForLevelComplete) {
 				timerVal += Time.deltaTime;
-				float _sVal = GetComponent<RCC_CarControllerV3> ().speed;
-				if (_sVal <= 10 || timerVal > 5) {
+				if (GetComponent<RCC_CarControllerV3> ().speed <= 10 || timerVal > 5) {
 					StaticVariables.mGameState = eGameState.None;
 					StartCoroutine (InGameUIHandler.Instance.ShowLCPage (3.5f));
 				}
