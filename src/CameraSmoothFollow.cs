@@ -41,7 +41,7 @@ public class CameraSmoothFollow : MonoBehaviour {
 		target = newTarget;
 	}
 
-	public void OnCameraButtonChnageCameraPoint() {
+	public void OnCameraButtonChangeCameraPoint() {
 		iCameraPoint = (iCameraPoint + 1) % _cameraPoints.Length;
 		UpdateCameraDistanceVal(_cameraPoints[iCameraPoint]._fDistance);
 		UpdateCameraHeightVal(_cameraPoints[iCameraPoint]._fHeight);

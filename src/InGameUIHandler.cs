@@ -83,7 +83,7 @@ public class InGameUIHandler : MonoBehaviour {
 	public GameObject _2XButton;
 	public GameObject obj_bestScore;
 	int[] i_levelScoreArray	= new int[]{500,550,600,650,700,750,800,850,900,950,1000,1050,1100,1200,1500};
-	WaitForEndOfFrame wtend = new WaitForEndOfFrame();
+	WaitForEndOfFrame waitForEndOfFrame = new WaitForEndOfFrame();
 
 
 	public GameObject preLCScoreDoublePopup;
@@ -116,7 +116,7 @@ public class InGameUIHandler : MonoBehaviour {
 	public Text txt_Share;
 	public Text txt_AirTimeVal;
 	public GameObject Airtime_val;
-	private float i_AirtimeVal;
+	private float f_AirtimeVal;
 	public Image _GasImg;
 
 	public RCC_MobileButtons script_RCC_Mobile;
@@ -321,7 +321,7 @@ public class InGameUIHandler : MonoBehaviour {
 					StaticVariables.mGameState = eGameState.None;
 					StartCoroutine(ShowPausePage());
 				} else if(_btnName == "Camera") {
-					_camScript.OnCameraButtonChnageCameraPoint();
+					_camScript.OnCameraButtonChangeCameraPoint();
 				} else if(_btnName == "Controls") {
 					ChangeControls();
 				}
@@ -540,13 +540,13 @@ public class InGameUIHandler : MonoBehaviour {
 	/// re-enabled here.
 	/// </summary>
 	private void SetUnlockButtonVisibility() {
-		bool Visibility_Vehicle = false;
+		bool isVehiclesUnlocked = false;
 
 		 if(StaticVariables.strUnlockedVehicles == StaticVariables.strUnlockedVehiclesRef) {
-		 	Visibility_Vehicle = true;
+		 	isVehiclesUnlocked = true;
 		 }
 
-		if(Visibility_Vehicle) {
+		if(isVehiclesUnlocked) {
 			btn_UnlockVehicles_VS.SetActive(false);
             btn_UnlockVehicles_LC.SetActive(false);
 
@@ -668,7 +668,7 @@ public class InGameUIHandler : MonoBehaviour {
 		StartCoroutine(obj_LC.GetComponent<PopUpAnimationHandler>().EntryAnimation(eGameState.LevelWin));
 		// The "00.000" format pads to two whole-second digits. For example, 3.5 s shows as
 		// "03.500".
-		txt_AirTimeLC.text = i_AirtimeVal.ToString("00.000") + " sec";
+		txt_AirTimeLC.text = f_AirtimeVal.ToString("00.000") + " sec";
 
 		// The labels are reset to 0 before the 0.5 s wait, so values from an earlier run never
 		// show during the entry animation.
@@ -691,7 +691,7 @@ public class InGameUIHandler : MonoBehaviour {
 		}
 
 		// Air time is paid at 100 coins per second, rounded up. For example, 2.345 s gives 235.
-		airtimeRewards = Mathf.CeilToInt(i_AirtimeVal * 100);
+		airtimeRewards = Mathf.CeilToInt(f_AirtimeVal * 100);
 		// Damage is paid at 2.5 coins per point, rounded up. For example, 41 damage gives 103.
 		// obj_SelectedVehicle must already be set by OnPlayClick or GamePlay.
 		destructionRewards = Mathf.CeilToInt(obj_SelectedVehicle.GetComponent<VehicleController>().damageVal * 2.5f);
@@ -807,7 +807,7 @@ public class InGameUIHandler : MonoBehaviour {
     /// </summary>
     private IEnumerator ScoreDoubleAnim() {
         while (true) {
-            yield return wtend;
+            yield return waitForEndOfFrame;
             animatingScore += 50;
             doubleCoinsTxt.text = animatingScore.ToString();
             if ((animatingScore >= rewards * 2) && !isShownDone) {
@@ -869,7 +869,7 @@ public class InGameUIHandler : MonoBehaviour {
 		SetPlusButtonState(false);
 		obj_Pause.SetActive(false);
 		StartCoroutine(obj_LF.GetComponent<PopUpAnimationHandler>().EntryAnimation(eGameState.LevelFailed));
-		txt_AirTimeLF.text = i_AirtimeVal.ToString("00.000") + " sec";
+		txt_AirTimeLF.text = f_AirtimeVal.ToString("00.000") + " sec";
 
 		ChangeAirTimeRewards_LF(0);
 		ChangeLevelRewards_LF(0);
@@ -891,7 +891,7 @@ public class InGameUIHandler : MonoBehaviour {
 		// The failed-level rates are half of, or lower than, the level-won ones: 50 coins per
 		// second of air time and 1.5 per damage point. Unlike the won screen, there is no table
 		// bonus.
-		airtimeRewards = Mathf.CeilToInt(i_AirtimeVal * 50);
+		airtimeRewards = Mathf.CeilToInt(f_AirtimeVal * 50);
 		destructionRewards = Mathf.CeilToInt(obj_SelectedVehicle.GetComponent<VehicleController>().damageVal * 1.5f);
 
 		rewards = airtimeRewards + levelRewards + destructionRewards;
@@ -1031,14 +1031,14 @@ public class InGameUIHandler : MonoBehaviour {
 	/// The player is at vehicle carNo (1-based): it becomes the selected one, and its lock state
 	/// shows, with the price and the videos seen for a locked one.
 	/// </summary>
-	public void OnTriggerCarEnter(int carNo, GameObject selecVeh) {
+	public void OnTriggerCarEnter(int carNo, GameObject vehicle) {
 		// SetUnlockButtonVisibility refreshes the page from Start too, before any vehicle is reached
 		// (selectedCarNo -1): there is nothing to show then.
 		if(carNo < 1) {
 			return;
 		}
 		selectedCarNo = carNo;
-		obj_SelectedVehicle = selecVeh;
+		obj_SelectedVehicle = vehicle;
 		bool isUnlocked = StaticVariables.strUnlockedVehicles[carNo - 1] == '1';
 		obj_Unlocked.SetActive(isUnlocked);
 		obj_Locked.SetActive(!isUnlocked);
@@ -1153,10 +1153,10 @@ public class InGameUIHandler : MonoBehaviour {
 		// The count of videos watched for each car is kept in PlayerPrefs, so progress toward
 		// _VideoCount carries over between sessions. For example, with _VideoCount[2] = 3, car 3
 		// unlocks on its third successful video.
-		int t = PlayerPrefs.GetInt("videoSeen_" + selectedCarNo);
-		t += 1;
-		PlayerPrefs.SetInt("videoSeen_" + selectedCarNo, t);
-		if(t >= StaticVariables._VideoCount[selectedCarNo - 1]) {
+		int videosSeen = PlayerPrefs.GetInt("videoSeen_" + selectedCarNo);
+		videosSeen += 1;
+		PlayerPrefs.SetInt("videoSeen_" + selectedCarNo, videosSeen);
+		if(videosSeen >= StaticVariables._VideoCount[selectedCarNo - 1]) {
 			char[] arrStr = StaticVariables.strUnlockedVehicles.ToCharArray();
 			arrStr[selectedCarNo - 1] = '1';
 			StaticVariables.strUnlockedVehicles = string.Empty;
@@ -1248,7 +1248,7 @@ public class InGameUIHandler : MonoBehaviour {
 	}
 
 	public void UpdateAirTime(float val) {
-		i_AirtimeVal = val;
+		f_AirtimeVal = val;
 		// In play, air time shows at least one whole digit and always three decimals. For example,
 		// 2.5 shows as "2.500 sec".
 		txt_AirTimeVal.text = val.ToString("0.000") + " sec";

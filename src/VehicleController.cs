@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class VehicleController : MonoBehaviour {
 		public CameraSmoothFollow _camScript;
-		private RCC_CarControllerV3 _scr;
+		private RCC_CarControllerV3 script_RCC;
 		public int iVehicleNo;
 		public CameraValues[] _cameraVal;
 		public Transform _carOpenPos;
@@ -15,7 +15,7 @@ public class VehicleController : MonoBehaviour {
 		
 		[HideInInspector]
 		public float damageVal;
-		private float Val;
+		private float airtimeVal;
 		private bool isStartAirtime;
 		private float timerVal;
 		private bool isCheckForLevelComplete;
@@ -28,11 +28,11 @@ public class VehicleController : MonoBehaviour {
 			if (GameObject.FindGameObjectWithTag ("GameCamera") != null) {
 				_camScript = GameObject.FindGameObjectWithTag ("GameCamera").GetComponent<CameraSmoothFollow> ();
 			}
-			_scr = GetComponent<RCC_CarControllerV3> ();
+			script_RCC = GetComponent<RCC_CarControllerV3> ();
 
 			// Car damage simulation is switched on only when the device quality is not Low.
 			if (StaticVariables.mDeviceQuality != eDEVICEQUALITY.Low) {
-				_scr.useDamage = true;
+				script_RCC.useDamage = true;
 			}
 		}
 		void UpdateNosValue ()
@@ -178,7 +178,7 @@ public class VehicleController : MonoBehaviour {
 
 			// Touching down after more than 0.1 s of airtime ends the airtime display. Otherwise
 			// the first contact after a jump plays the hit sound once.
-			if (Val > 0.1f && isStartAirtime) {
+			if (airtimeVal > 0.1f && isStartAirtime) {
 				isStartAirtime = false;
 				InGameUIHandler.Instance.DisableAirTime ();
 			} else if (CheckForCollisionSounds) {
@@ -201,7 +201,7 @@ public class VehicleController : MonoBehaviour {
 		public void AirTimeStart ()
 		{
 			InGameUIHandler.Instance.EnableAirTime ();
-			Val = 0f;
+			airtimeVal = 0f;
 			isStartAirtime = true;
 		}
 
@@ -212,8 +212,8 @@ public class VehicleController : MonoBehaviour {
 			}
 
 			if (isStartAirtime) {
-				Val += Time.deltaTime;
-				InGameUIHandler.Instance.UpdateAirTime (Val);
+				airtimeVal += Time.deltaTime;
+				InGameUIHandler.Instance.UpdateAirTime (airtimeVal);
 			}
 
 			// Completes once the car slows to 10 or less, or 5 s after leaving the jump, whichever
