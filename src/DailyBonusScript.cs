@@ -7,7 +7,7 @@ using UnityEngine;
 public class DailyBonusScript : MonoBehaviour {
 	public static int i_DailyBonusClaimedState = 0;
 
-	public static bool isDailyBonusAvaliable {
+	public static bool isDailyBonusAvailable {
 		get { return PlayerPrefs.GetInt("DailyBonusDay") != Today(); }
 	}
 

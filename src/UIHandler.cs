@@ -558,7 +558,7 @@ public class UIHandler : MonoBehaviour {
 		// The daily bonus is offered one second after the menu opens, and only while the menu
 		// still shows, one is available and its claimed state is still 0.
 		yield return new WaitForSeconds (1f);
-		if (StaticVariables.mGameState == eGameState.Menu && DailyBonusScript.isDailyBonusAvaliable && DailyBonusScript.i_DailyBonusClaimedState == 0) {
+		if (StaticVariables.mGameState == eGameState.Menu && DailyBonusScript.isDailyBonusAvailable && DailyBonusScript.i_DailyBonusClaimedState == 0) {
 			StartCoroutine(ShowDailyBonusPage ());
 		}
 	}
